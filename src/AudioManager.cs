@@ -71,11 +71,8 @@ public class AudioManager : MonoBehaviour {
 		audio.PlayOneShot(panSFX);
 	}
 
-	/// <summary>
-	/// Plays smallStarSound, not clickSound, so menu clicks share the small star clip.
-	/// </summary>
 	public void PlayClickSFX () {
-		audio.PlayOneShot(smallStarSound);
+		audio.PlayOneShot(clickSound);
 	}
 
 	public void PlayMenuSFX () {

@@ -24,9 +24,9 @@ public class InteractorsBehaviour : MonoBehaviour {
 	void Update () {
 		//lift out of death zone
 		if(!rigidbody2D.isKinematic){
-			// Above 10.3 the object is put back at its start pose; kinematic while moved so no
+			// Below -10.3 the object is put back at its start pose; kinematic while moved so no
 			// velocity comes from the jump.
-			if(transform.position.y > 10.3f){
+			if(transform.position.y < -10.3f){
 				rigidbody2D.isKinematic = true;
 				transform.rotation = originalRotation;
 				transform.position = originalPos;

@@ -81,7 +81,8 @@ namespace UnityEngine
 
         internal static void Text(string text)
         {
-            if (repaint) texts.Add(string.Join(" ", text.Split(new[] { ' ', '\n', '\t' }, StringSplitOptions.RemoveEmptyEntries)));
+            string clean = string.Join(" ", text.Split(new[] { ' ', '\n', '\t' }, StringSplitOptions.RemoveEmptyEntries));
+            if (repaint && clean != "") texts.Add(clean);
         }
 
         internal static bool Button(string label)

@@ -104,10 +104,27 @@ namespace UnityEngine
                 }
                 body.velocity += (force + new Vector2(0, gravity)) * dt;
                 var own = body.GetComponent<BoxCollider2D>();
+                PushOut(body, own, colliders);
                 Move(body, own, true, body.velocity.x * dt, colliders);
                 Move(body, own, false, body.velocity.y * dt, colliders);
             }
             Triggers(colliders);
+        }
+
+        /// <summary>A body put inside a solid box is pushed out the shorter way.</summary>
+        static void PushOut(Rigidbody2D body, BoxCollider2D own, List<BoxCollider2D> colliders)
+        {
+            if (own == null || own.isTrigger) return;
+            foreach (BoxCollider2D other in colliders)
+            {
+                Rect a = own.box, b = other.box;
+                if (other.isTrigger || other.gameObject == own.gameObject || !a.Overlaps(b)) continue;
+                float dx = Math.Min(a.xMax - b.x, b.xMax - a.x), dy = Math.Min(a.yMax - b.y, b.yMax - a.y);
+                Vector3 p = body.transform.position;
+                if (dy <= dx) p.y += a.y + a.yMax > b.y + b.yMax ? dy : -dy;
+                else p.x += a.x + a.xMax > b.x + b.xMax ? dx : -dx;
+                body.transform.position = p;
+            }
         }
 
         /// <summary>Moves along one axis, stopping against solid boxes that it did not already overlap.</summary>
