@@ -150,9 +150,13 @@ namespace UnityEngine
             Vector3 p = body.transform.position;
             if (xAxis) p.x += allowed; else p.y += allowed;
             body.transform.position = p;
-            if (allowed != d)
+            if (allowed == d) return;
+            if (xAxis) body.velocity.x = 0;
+            else
             {
-                if (xAxis) body.velocity.x = 0; else body.velocity.y = 0;
+                // Resting on a box: friction of 0.4 slows the sliding.
+                if (d < 0) body.velocity.x = Mathf.Sign(body.velocity.x) * Math.Max(0, Math.Abs(body.velocity.x) - 0.4f * -gravity * 0.02f);
+                body.velocity.y = 0;
             }
         }
 
