@@ -4,14 +4,13 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
     public class Object
     {
-        static int count;
-        internal readonly int id = ++count;
+        internal static int count;
+        internal int id = ++count;
         internal bool destroyed;
         public virtual string name { get; set; }
 
@@ -122,6 +121,7 @@ namespace UnityEngine
         {
             var c = (Component)MemberwiseClone();
             c.gameObject = owner;
+            c.id = ++count;
             c.awoken = c.started = false;
             return c;
         }

@@ -48,10 +48,10 @@ public class MenuTests : Play
         PlayerPrefs.SetInt("highScore", 40);
         Run(ToMenu + "\nclick OPTIONS");
         Assert.Contains("Master Volume - (50.00)", Run("slide 0.5"));
-        string down = Run(string.Join("\n", Enumerable.Repeat("click -", 7)));
-        Assert.EndsWith("Graphics Quality - Fastest [buttons] - | + | Fullscreen | Clear Data | Back", down.Split('\n').Last(line => line.StartsWith("[gui]")).Trim());
-        string up = Run(string.Join("\n", Enumerable.Repeat("click +", 7)));
-        Assert.Contains("Graphics Quality - Fantastic [buttons]", up.Split('\n').Last(line => line.StartsWith("[gui]")));
+        Run(string.Join("\n", Enumerable.Repeat("click -", 7)));
+        Assert.EndsWith("Graphics Quality - Fastest [buttons] - | + | Fullscreen | Clear Data | Back", LastGui());
+        Run(string.Join("\n", Enumerable.Repeat("click +", 7)));
+        Assert.Contains("Graphics Quality - Fantastic [buttons]", LastGui());
         Assert.Contains("[screen] fullScreen", Run("click Fullscreen"));
         Assert.Contains("Clear High Score?", Run("click Clear Data"));
         Assert.Contains("Data Cleared!", Run("click Clear"));

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -28,6 +29,9 @@ public abstract class Play
     }
 
     protected string ToStage(int n) => Run(ToMenu + "\nclick START\nclick Stage " + n + "\nwait 3.5");
+
+    /// <summary>The last GUI line printed.</summary>
+    protected string LastGui() => log.ToString().Split('\n').Last(line => line.StartsWith("[gui]")).Trim();
 
     protected static Vector3 Pos(string name) => GameObject.Find(name).transform.position;
     protected static string Text(string name) => GameObject.Find(name).guiText.text;

@@ -130,7 +130,8 @@ public class StageTests : Play
         Assert.Equal(-4.2f, Pos("Player").x, 2);
         Run("click Options");
         Assert.Contains("Master Volume - (20.00)", Run("slide 0.2"));
-        Assert.Contains("Graphics Quality - Fastest", Run(string.Join("\n", System.Linq.Enumerable.Repeat("click -", 7))));
+        Run(string.Join("\n", System.Linq.Enumerable.Repeat("click -", 7)));
+        Assert.Contains("Graphics Quality - Fastest", LastGui());
         Assert.Contains("[screen] fullScreen", Run("click Fullscreen"));
         Assert.Contains("Game Paused [buttons] Resume", Run("click Back"));
         Run("click Resume\nhold D 0.5");
