@@ -62,7 +62,7 @@ public class CameraBehaviour : MonoBehaviour {
 			
 		// Player sits more than 1 unit above the camera and is grounded, so the camera pans up to
 		// that landing height.
-		if((player.position.y - transform.position.y) > 1 && _player.onGround){
+		if(player != null && (player.position.y - transform.position.y) > 1 && _player.onGround){
 			trackUp = true;
 			SaveTargetPosition();
 		}
@@ -80,7 +80,7 @@ public class CameraBehaviour : MonoBehaviour {
 		if(Input.GetKey(KeyCode.D)){
 			movingLeft = false;
 		}
-		if(Input.GetKey(KeyCode.S) && _player.onGround){
+		if(Input.GetKey(KeyCode.S) && player != null && _player.onGround){
 			LookDown();
 		}
 	}

@@ -54,7 +54,7 @@ public class GameController : MonoBehaviour {
 		
 		// newScore is static, so the score carries from stage to stage until a menu sets it to 0.
 		score = newScore;
-		scoreText.text = "";
+		scoreText.text = score > 0 ? score.ToString() : "";
 		
 		Screen.showCursor = false;
 		if(player != null){

@@ -94,6 +94,7 @@ public class TractorBehaviour : MonoBehaviour
             return;
         AudioManager._instance.PlayReleaseSound(canRelease);
         target.GetComponent<InteractorsBehaviour>().ReleaseMe();
+        StopCoroutine("HookTarget");
         targetHooked = false;
         target = null;
     }

@@ -31,6 +31,8 @@ public class StageTests : Play
         float camY = Pos("Main Camera").y;
         Run("hold S 1");
         Assert.True(Pos("Main Camera").y < camY - 0.5f);
+        GameObject.Find("Main Camera").GetComponent<CameraBehaviour>().player = null;
+        Run("hold S 0.1");
     }
 
     [Fact]
