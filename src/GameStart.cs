@@ -11,7 +11,7 @@ public class GameStart : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		gameStartText = GameObject.Find("GameoverText");
-		gameStartText.guiText.text = Application.loadedLevelName.ToString();
+		gameStartText.guiText.text = Application.loadedLevelName;
 		iTween.MoveTo(gameStartText, iTween.Hash("x", .5f, "y", .6f, "easeType", "easeOutExpo", "time", 1f));
 		AudioManager._instance.PlayMenuSFX();
 		StartCoroutine("DelayStart");

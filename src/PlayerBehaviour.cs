@@ -149,12 +149,12 @@ public class PlayerBehaviour : MonoBehaviour {
             if (onGround)
             {
                 // Velocity X
-                Vector2 jumpMomentumX;
-                jumpMomentumX.x = this.rigidbody2D.velocity.x;
+                Vector2 jumpMomentum;
+                jumpMomentum.x = this.rigidbody2D.velocity.x;
 
                 // Velocity Y
-                jumpMomentumX.y = 0;
-                this.rigidbody2D.velocity = jumpMomentumX;
+                jumpMomentum.y = 0;
+                this.rigidbody2D.velocity = jumpMomentum;
 
                 AudioManager._instance.PlayJumpSFX();
 
@@ -171,7 +171,7 @@ public class PlayerBehaviour : MonoBehaviour {
         // The ray points the way the body is moving; at zero x speed Sign returns 1, so it checks
         // to the right.
         RaycastHit2D wallCast = Physics2D.Raycast(this.transform.position, Vector3.right * Mathf.Sign(this.rigidbody2D.velocity.x), this.xRay, this.nioLayer.value);
-        if ((bool)wallCast)
+        if (wallCast)
         {
             collideWall = true;
         }
@@ -193,13 +193,13 @@ public class PlayerBehaviour : MonoBehaviour {
         {
             // A down ray on either layer makes the player grounded; the angled rays below count a
             // slope or corner edge.
-            if ((bool)Physics2D.Raycast(playerPos, downDir, this.yRay, this.nioLayer.value) || (bool)Physics2D.Raycast(playerPos, downDir, this.yRay, this.interactiveLayer.value))
+            if (Physics2D.Raycast(playerPos, downDir, this.yRay, this.nioLayer.value) || Physics2D.Raycast(playerPos, downDir, this.yRay, this.interactiveLayer.value))
             {
                 onGround = true;
             }
 
             // Prevents the player from becoming stuck on walls
-            else if ((bool)Physics2D.Raycast(playerPos, new Vector2(-0.65f, -1), 0.8f, this.interactiveLayer.value) || (bool)Physics2D.Raycast(playerPos, new Vector2(-0.65f, -1), 0.8f, this.nioLayer.value) || (bool)Physics2D.Raycast(playerPos, new Vector2(0.65f, -1), 0.8f, this.interactiveLayer.value) || (bool)Physics2D.Raycast(playerPos, new Vector2(0.65f, -1), 0.8f, this.nioLayer.value))
+            else if (Physics2D.Raycast(playerPos, new Vector2(-0.65f, -1), 0.8f, this.interactiveLayer.value) || Physics2D.Raycast(playerPos, new Vector2(-0.65f, -1), 0.8f, this.nioLayer.value) || Physics2D.Raycast(playerPos, new Vector2(0.65f, -1), 0.8f, this.interactiveLayer.value) || Physics2D.Raycast(playerPos, new Vector2(0.65f, -1), 0.8f, this.nioLayer.value))
             {
                 onGround = true;
             }
