@@ -88,22 +88,22 @@ public class GameEnd : MonoBehaviour {
 	void BuildWindow () {
 		float boxWidth = 400;
 
-		float boxCenterX;
-		float boxCenterY;
-		float leftBorderToCenter;
+		float boxX;
+		float windowX;
+		float windowY;
 		
 		// Box is 400 wide and centred; the button area is windowWidth by windowHeight and centred.
-		boxCenterX = (Screen.width - boxWidth) / 2;
-		boxCenterY = (Screen.width - windowWidth) / 2;
-		leftBorderToCenter = (Screen.height - windowHeight) / 2;
+		boxX = (Screen.width - boxWidth) / 2;
+		windowX = (Screen.width - windowWidth) / 2;
+		windowY = (Screen.height - windowHeight) / 2;
 		
 		if(GameController._instance.highscore){
-			GUI.Box(new Rect (boxCenterX, 0, boxWidth, Screen.height), "\nStage Completed\nNew Hi-Score: " + score);
+			GUI.Box(new Rect (boxX, 0, boxWidth, Screen.height), "\nStage Completed\nNew Hi-Score: " + score);
 		}else{
-			GUI.Box(new Rect (boxCenterX, 0, boxWidth, Screen.height), "\nStage Completed");
+			GUI.Box(new Rect (boxX, 0, boxWidth, Screen.height), "\nStage Completed");
 		}
 	
-		GUILayout.BeginArea(new Rect(boxCenterY, leftBorderToCenter, windowWidth, windowHeight));
+		GUILayout.BeginArea(new Rect(windowX, windowY, windowWidth, windowHeight));
 	}
 	
 	void ShowGameOverMenu () {

@@ -102,10 +102,10 @@ public class TractorBehaviour : MonoBehaviour
     void MouseRotation()
     {
         Vector3 objPos = transform.position;
-        Vector3 mous = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // Angle from turret to cursor, from -π to π. For example, a cursor straight above gives
         // π/2, which becomes 90 degrees.
-        float AngleRad = Mathf.Atan2(mous.y - objPos.y, mous.x - objPos.x);
+        float AngleRad = Mathf.Atan2(mousePos.y - objPos.y, mousePos.x - objPos.x);
         float AngleDeg = (180 / Mathf.PI) * AngleRad;
         transform.rotation = Quaternion.Euler(0, 0, AngleDeg);
     }
