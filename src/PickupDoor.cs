@@ -48,10 +48,9 @@ public class PickupDoor : PickupBehaviour {
 
             // 4 points per net star, e.g. 6 stars and 2 deaths gives 4*(6-2)=16. More deaths than
             // stars gives a negative bonus.
-            int portalPoints = points * (PickupBehaviour.starCounter - PlayerBehaviour.deathCounter);
             // Overwrites points with the bonus, so this must happen before AddScore. enteredPortal
             // keeps it from running twice.
-            points = portalPoints;
+            points = points * (PickupBehaviour.starCounter - PlayerBehaviour.deathCounter);
             AddScore();
             GameController._instance.Gameover();
 
